@@ -7,8 +7,8 @@ public class MachineShow : MonoBehaviour
     public int[] LevelrecipesArray;
     public GameObject[] UnlockMachines;
     public GameObject[] UpgradeMachines;
-    public static int[] MachinesUnlockArray = { 1, 0, 0, 0, 0, 0, 0, 0, 0 };
-    public static int[] MachinesUpgradeArray = new int[9];
+    public static int[] MachinesUnlockArray = { 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
+    public static int[] MachinesUpgradeArray = new int[10];
     public List<int> machineOn;
     int totalLevelsUnlock = 0;
     public int[] recipes_level1 = { 1 };

@@ -38,9 +38,9 @@ public class StockTimeControl : MonoBehaviour
     {
         DiffenceTime = DifferenceInTime();
         print("DifferenceTime  :: " + DiffenceTime+ "Total Time Show" + PlayerPrefs.GetInt("TimerShowSave"));
-        TotalTimeInSeconds=Mathf.Abs((timeSet-((float)DiffenceTime-(float) PlayerPrefs.GetInt("TimerShowSave")))%timeSet);
+        TotalTimeInSeconds = timeSet - ((timeSet - PlayerPrefs.GetInt("TimerShowSave") + (float)DiffenceTime) % timeSet);
         
-        int elapsedPeriods = (int)timeSet - PlayerPrefs.GetInt("TimerShowSave") + ((int)DiffenceTime - PlayerPrefs.GetInt("TimerShowSave"));
+        int elapsedPeriods = (int)timeSet - PlayerPrefs.GetInt("TimerShowSave") + (int)DiffenceTime;
         elapsedPeriods = elapsedPeriods / (int)timeSet;
         PlayerPrefs.SetInt("StockValue", PlayerPrefs.GetInt("StockValue") + elapsedPeriods);
         if (PlayerPrefs.GetInt("StockValue") < 10) {

@@ -26,6 +26,23 @@ public class StoreScript : MonoBehaviour, IinAppPurchaseEvents
         _uiButtonScript = FindObjectOfType<UIButtonsTap>();
         TotalCoins_InGP.GetComponent<UnityEngine.UI.Text>().text = PlayerPrefs.GetInt("TotalCoins").ToString();
         StockValue.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0:00}", PlayerPrefs.GetInt("StockValue"));
+        ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCompleted;
+    }
+
+    void OnDestroy()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCompleted;
+    }
+
+    void RewardedVideoCompleted(int placeholder)
+    {
+        if (rewardType == 1)
+            PlayerPrefs.SetInt("StockValue", PlayerPrefs.GetInt("StockValue") + 5);
+        else if (rewardType == 2)
+            PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + 500);
+        rewardType = 0;
+        TotalCoins_InGP.GetComponent<UnityEngine.UI.Text>().text = PlayerPrefs.GetInt("TotalCoins").ToString();
+        StockValue.GetComponent<UnityEngine.UI.Text>().text = string.Format("{0:00}", PlayerPrefs.GetInt("StockValue"));
     }
 
     // Update is called once per frame

@@ -293,7 +293,7 @@ public class UIButtonsTap : MonoBehaviour
     {
 		UpgradeMachines [machine - 1].GetComponent<Image>().sprite=UpgradeMachinesSprites[machine-1];
         simpleMachines [machine - 1].SetActive (false);
-        UpgradedMachines [machine - 1].SetActive (false);
+        UpgradedMachines [machine - 1].SetActive (true);
 
     }
 
