@@ -38,7 +38,7 @@ public static class Program
     }
 
     // Two touches 200 px apart that move apart by `pixels` (together when negative) in one frame.
-    static void Pinch(float pixels)
+    public static void Pinch(float pixels)
     {
         float cx = Screen.width / 2f, cy = Screen.height / 2f, half = 100 + pixels / 2;
         Host.Touches(

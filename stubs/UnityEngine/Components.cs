@@ -38,6 +38,7 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object value) && value is bool set && set;
         public void SetTrigger(string name) => parameters[name] = true;
     }
 

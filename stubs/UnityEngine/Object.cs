@@ -48,8 +48,6 @@ namespace UnityEngine
             World.roots.Add(this);
         }
 
-        internal GameObject() { }
-
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
         public bool activeSelf => active;
