@@ -239,7 +239,7 @@ public class KitchenTests : Play
         Assert.Equal(-1, Find("PlayerBody").transform.localScale.x);
         WalkTo("Customer(Clone)");                             // to the left, up: straight on it would cross the shelf's tiles
         Assert.Equal(1, Find("PlayerBody").transform.localScale.x);
-        Assert.Equal(true, Find("PlayerBody").GetComponent<Animator>().GetBool("UpAnim"));
+        Assert.True(Find("PlayerBody").GetComponent<Animator>().GetBool("UpAnim"));
     }
 
     [Fact]
