@@ -344,9 +344,6 @@ public static class Scenes
         var player = Obj("Player", grid, start.transform.localPosition.x, start.transform.localPosition.y);
         var move = Add<PlayerMove>(player);
         move.startTile = start;
-        // PlayerMove.Start copies currentTile into LastNode, which ChangeMovementAnim reads on the first step:
-        // with currentTile null the first walk throws (PlayerMove.cs:278), so the cook stands on its start tile.
-        move.currentTile = start;
         var body = Spr("PlayerBody", player.transform, 0, 0, "chef").gameObject;
         var animator = body.AddComponent<Animator>();
         var anim = Add<PlayerAnimationScript>(body);

@@ -87,7 +87,7 @@ public class KitchenTests : Play
     // to `name`'s tile, where it ends; the body faces the last step's way.
     List<GameObject> WalkTo(string name)
     {
-        var from = Mover.currentTile;
+        var from = Mover.currentTile ?? Mover.startTile;
         var target = Find(name).GetComponent<ItemSelect>().TargetObject;
         Tap(name);
         var path = Mover.ShortestPath.AsEnumerable().Reverse().ToList();
@@ -235,6 +235,7 @@ public class KitchenTests : Play
     {
         StartLevel(1);
         Assert.Contains(Host.Objects, g => g.GetComponent<Tile>() is Tile t && !t.Walkable);
+        Assert.Null(Mover.currentTile);                        // the first walk starts from the start tile
         WalkTo("FryPan");                                      // to the right, down
         Assert.Equal(-1, Find("PlayerBody").transform.localScale.x);
         WalkTo("Customer(Clone)");                             // to the left, up: straight on it would cross the shelf's tiles
@@ -257,6 +258,18 @@ public class KitchenTests : Play
         Assert.Equal(new[] { 2 }, Held);
         Assert.False(Shows("Plate2"));
         Assert.Equal("raw2", SpriteOf("Plate1Item"));
+
+        Go("Dustbin");
+        Go("Ingredient3");
+        Go("Ingredient4");
+        Go("ChoppingBoard");
+        Wait(15);
+        Go("Egg");
+        Go("ChoppingBoard");
+        Assert.Equal(new[] { 1, 48 }, Held);
+        Go("Egg");                                             // the raw egg goes back, the cooked dish moves up
+        Assert.Equal(new[] { 48 }, Held);
+        Assert.Equal("cooked3", SpriteOf("Plate1Item"));
     }
 
     [Fact]
@@ -578,6 +591,28 @@ public class KitchenTests : Play
         for (int l = 0; l < 8; l++) Find("Tile6_" + l).GetComponent<Tile>().Walkable = false;
         var path = WalkTo("Customer(Clone)");
         Assert.Contains(Find("Tile6_8"), path);
+    }
+
+    [Fact]
+    public void Path_ToAnUnreachableTile_TheCookStays_TheNextWalkWorks()
+    {
+        StartLevel(1);
+        Patience(1, 600);
+        var pan = Find("FryPan").GetComponent<ItemSelect>();
+        var panTile = pan.TargetObject.GetComponent<Tile>();
+        panTile.Walkable = false;
+        Tap("FryPan");                                         // from the start tile
+        Assert.False(Mover.isMoving);
+        Assert.Equal(Mover.startTile, Mover.currentTile);
+        Go("Egg");
+        Tap("FryPan");                                         // from the egg's tile
+        Assert.False(Mover.isMoving);
+        Go("Customer(Clone)");
+        Assert.Equal(new[] { 1 }, Held);                       // a raw egg: the customer takes nothing, nor does the pan
+        Assert.Equal(0, pan.RecipeItemID);
+        panTile.Walkable = true;
+        Go("FryPan");
+        Assert.Equal(46, pan.RecipeItemID);
     }
 
     [Theory]

@@ -57,15 +57,14 @@ public class MenuAndStoreTests : Play
     }
 
     // The app was closed with `left` seconds on the stock timer, `away` seconds ago; started again into the selection.
-    void ReopenAfter(int left, int away, int stock)
+    void ReopenAfter(int left, int away, int stock, Action start = null)
     {
         PlayerPrefs.SetInt("StockSetOnce", 1);
         PlayerPrefs.SetInt("TimeSaved", 1);
         PlayerPrefs.SetInt("TimerShowSave", left);
         PlayerPrefs.SetString("DateTime", (DateTime.Now - TimeSpan.FromSeconds(away)).ToString());
         PlayerPrefs.SetInt("StockValue", stock);
-        Restart();
-        ToSelection();
+        (start ?? (() => { Restart(); ToSelection(); }))();
     }
 
     // The timer shows `expected` seconds, less the half second played in the selection and the fraction of a
@@ -343,6 +342,10 @@ public class MenuAndStoreTests : Play
         ReopenAfter(left: 100, away: 500, stock: 10);
         Assert.Equal(12, Stock);
         TimerShows(200);            // 03:20
+
+        // started into this scene: Start and the focus gained at start come before any frame
+        ReopenAfter(left: 200, away: 250, stock: 10, start: () => { Host.Open("SelectionScene"); Host.Focus(true); Wait(0.5f); });
+        Assert.Equal(11, Stock);
 
         ReopenAfter(left: 100, away: 1000, stock: 48);
         Assert.Equal(50, Stock);

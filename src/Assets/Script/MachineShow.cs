@@ -237,6 +237,15 @@ public class MachineShow : MonoBehaviour
 
 
         }
+        if (PlayerPrefs.GetInt("UpgradeBowl") == 1 && MachinesUpgradeArray[6] == 0)
+        {
+            if (!machineOn.Contains(7))
+            {
+                machineOn.Add(7);
+
+                UpgradeMachines[6].SetActive(true);
+            }
+        }
 
 
         machineOn.Sort((a, b) => a.ToString()[0].CompareTo(b.ToString()[0]));

@@ -75,12 +75,20 @@ public class PlayerMove : MonoBehaviour
         if (currentTile == null)
         {
             currentTile = startTile;
+            LastNode = startTile;
             startTile.GetComponent<Tile>().g_cost = 0;
             startTile.GetComponent<Tile>().f_cost = startTile.GetComponent<Tile>().g_cost + HScore(startTile);
             OpenList.Add(currentTile);
             while (currentTile != TargetTile)
             {
                 currentTile = GetLowestF_Score();
+                if (currentTile == null)
+                {
+                    currentTile = LastNode;
+                    isMoving = false;
+                    CloseList.Clear();
+                    return;
+                }
                 if (currentTile != TargetTile)
                 {
                     OpenList.Remove(currentTile);
@@ -133,6 +141,13 @@ public class PlayerMove : MonoBehaviour
             while (currentTile != TargetTile)
             {
                 currentTile = GetLowestF_Score();
+                if (currentTile == null)
+                {
+                    currentTile = LastNode;
+                    isMoving = false;
+                    CloseList.Clear();
+                    return;
+                }
 
                 if (currentTile != TargetTile)
                 {

@@ -21,7 +21,7 @@ public class StockTimeControl : MonoBehaviour
         {
             PlayerPrefs.SetInt("StockSetOnce", 1);
             PlayerPrefs.SetInt("StockValue", 50);
-            StockValue.GetComponent<Text>().text = string.Format("{0:00}", PlayerPrefs.GetInt("StockValue").ToString());//current value
+            StockValue.GetComponent<Text>().text = string.Format("{0:00}", PlayerPrefs.GetInt("StockValue"));//current value
             TimerText.GetComponent<Text>().text = "FULL";
         }
         if (PlayerPrefs.GetInt("TimeSaved") == 1)
@@ -49,6 +49,7 @@ public class StockTimeControl : MonoBehaviour
             NotificationExample ne = new NotificationExample();
             ne.notificationCall(exactSec);
         }
+        saveCurrentTime();
         setTimeAndStock();       
     }
 
@@ -75,7 +76,7 @@ public class StockTimeControl : MonoBehaviour
             sec = Mathf.FloorToInt(TotalTimeInSeconds - (min * 60));
             TimerText.GetComponent<Text>().text = string.Format("{0:00}:{1:00}", min, sec);
         }
-        StockValue.GetComponent<Text>().text = string.Format("{0:00}", PlayerPrefs.GetInt("StockValue").ToString());
+        StockValue.GetComponent<Text>().text = string.Format("{0:00}", PlayerPrefs.GetInt("StockValue"));
     }
 
     // Update is called once per frame

@@ -153,6 +153,12 @@ public class UIButtonsTap : MonoBehaviour
 				UpgradeMachines [5].SetActive (true);
 			}
 		}
+		if (PlayerPrefs.GetInt ("UpgradeBowl") == 1) {
+			if (MachineShow.MachinesUpgradeArray [6] == 0 && !machineOn.Contains (7)) {//machine Off
+				machineOn.Add (7);
+				UpgradeMachines [6].SetActive (true);
+			}
+		}
 		machineOn.Sort (delegate(int a, int b) {
 			return a.ToString () [0].CompareTo (b.ToString () [0]);
 		});
@@ -409,7 +415,7 @@ public class UIButtonsTap : MonoBehaviour
 		StartCoroutine (TransBgFalse ());
 		LevelManagerScript.PauseGamePlay = false;
 		PlayerPrefs.SetInt ("StockValue", PlayerPrefs.GetInt ("StockValue") - 10);
-		StockValue.GetComponent<Text> ().text = string.Format ("{0:00}", PlayerPrefs.GetInt ("StockValue").ToString ());
+		StockValue.GetComponent<Text> ().text = string.Format ("{0:00}", PlayerPrefs.GetInt ("StockValue"));
 		stockBag.SetActive (true);
 		stockBag.GetComponent<Animator> ().enabled = true;
 		StartCoroutine (TargetPopupMove ());

@@ -442,7 +442,7 @@ public class LevelManagerScript : MonoBehaviour
 	void TargetrecipeBtnPositions(int recipe_Value)
 	{
 		TargetrecipeBtns [recipe_Value - 1].SetActive (true);
-		TargetrecipeBtns[recipe_Value - 1].transform.localPosition = new Vector3(0,380 - (80 * recipeCount));
+		TargetrecipeBtns[recipe_Value - 1].transform.localPosition = new Vector3(0,380 - (80 * targetrecipeCount));
 		targetrecipeCount++;
 		if (targetrecipeCount > 5) {
 			TargetrecipeBtnsParent.GetComponent<ScrollRect>().enabled = true;

@@ -96,6 +96,7 @@ public class ItemSelect : MonoBehaviour
                 player_move.isMoving = true;
                 pathTraverseStart = true;
                 player_move.FindPath(TargetObject.gameObject, gameObject.gameObject);
+                pathTraverseStart = player_move.isMoving;
             }
             else
             {
