@@ -57,14 +57,24 @@ public class MenuAndStoreTests : Play
     }
 
     // The app was closed with `left` seconds on the stock timer, `away` seconds ago; started again into the selection.
-    void ReopenAfter(int left, int away, int stock, Action start = null)
+    void ReopenAfter(int left, int away, int stock, bool focusAtStart = false)
     {
         PlayerPrefs.SetInt("StockSetOnce", 1);
         PlayerPrefs.SetInt("TimeSaved", 1);
         PlayerPrefs.SetInt("TimerShowSave", left);
         PlayerPrefs.SetString("DateTime", (DateTime.Now - TimeSpan.FromSeconds(away)).ToString());
         PlayerPrefs.SetInt("StockValue", stock);
-        (start ?? (() => { Restart(); ToSelection(); }))();
+        if (focusAtStart)
+        {
+            Host.Open("SelectionScene");
+            Host.Focus(true);
+            Wait(0.5f);
+        }
+        else
+        {
+            Restart();
+            ToSelection();
+        }
     }
 
     // The timer shows `expected` seconds, less the half second played in the selection and the fraction of a
@@ -343,8 +353,8 @@ public class MenuAndStoreTests : Play
         Assert.Equal(12, Stock);
         TimerShows(200);            // 03:20
 
-        // started into this scene: Start and the focus gained at start come before any frame
-        ReopenAfter(left: 200, away: 250, stock: 10, start: () => { Host.Open("SelectionScene"); Host.Focus(true); Wait(0.5f); });
+        // started straight into the selection: Start and the focus gained at start come before any frame
+        ReopenAfter(left: 200, away: 250, stock: 10, focusAtStart: true);
         Assert.Equal(11, Stock);
 
         ReopenAfter(left: 100, away: 1000, stock: 48);
