@@ -37,10 +37,10 @@ public class TutorialSceneScript : MonoBehaviour {
 		ConsoliAds.Instance.LogScreen ("tutorial");
 
 		if (PlayerPrefs.GetInt ("Music") == 0) {
-			_soundController._bgMusic.GetComponent<AudioSource> ().volume = 0.3f;
+			_soundController._bgMusic.volume = 0.3f;
 		}
 
-		iTween.FadeTo(Customer.gameObject, iTween.Hash("alpha",0f, "time",0.2f,"easeType","easeInSine"));
+		iTween.FadeTo(Customer, iTween.Hash("alpha",0f, "time",0.2f,"easeType","easeInSine"));
 
 		StartCoroutine ("StartTutorial");
 	}
@@ -61,7 +61,7 @@ public class TutorialSceneScript : MonoBehaviour {
 		RoundBar.SetActive (false);
 		popup3.SetActive (true);
 		Customer.SetActive (true);
-		iTween.FadeTo(Customer.gameObject, iTween.Hash("alpha",1f, "time",0.2f,"easeType","easeInSine"));
+		iTween.FadeTo(Customer, iTween.Hash("alpha",1f, "time",0.2f,"easeType","easeInSine"));
 		yield return new WaitForSeconds(5f);
 		_soundController.PopupOpenSound ();
 		popup3.SetActive (false);

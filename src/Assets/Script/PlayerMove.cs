@@ -297,12 +297,12 @@ public class PlayerMove : MonoBehaviour
             setItemsPosDuringMove();
             if (LastNode.GetComponent<Tile>().ColumnNumber > NextNode.GetComponent<Tile>().ColumnNumber)
             {
-                transform.GetChild(0).gameObject.transform.localScale = new Vector3(1, 1, 1);
+                transform.GetChild(0).localScale = new Vector3(1, 1, 1);
 
             }
             else if (LastNode.GetComponent<Tile>().ColumnNumber < NextNode.GetComponent<Tile>().ColumnNumber)
             {
-                transform.GetChild(0).gameObject.transform.localScale = new Vector3(-1, 1, 1);
+                transform.GetChild(0).localScale = new Vector3(-1, 1, 1);
 
             }
         }
@@ -313,12 +313,12 @@ public class PlayerMove : MonoBehaviour
             setItemsPosDuringMove();
             if (LastNode.GetComponent<Tile>().ColumnNumber > NextNode.GetComponent<Tile>().ColumnNumber)
             {
-                transform.GetChild(0).gameObject.transform.localScale = new Vector3(1, 1, 1);
+                transform.GetChild(0).localScale = new Vector3(1, 1, 1);
 
             }
             else if (LastNode.GetComponent<Tile>().ColumnNumber < NextNode.GetComponent<Tile>().ColumnNumber)
             {
-                transform.GetChild(0).gameObject.transform.localScale = new Vector3(-1, 1, 1);
+                transform.GetChild(0).localScale = new Vector3(-1, 1, 1);
 
             }
 

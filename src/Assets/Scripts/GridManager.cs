@@ -34,9 +34,9 @@ public class GridManager : MonoBehaviour
             a = 0;
             for (int j = 1; j < 18; j += 2)
             {
-                GameObject child = Rows[i - 1].transform.GetChild(a).transform.gameObject;
-                child.GetComponent<Tile>().GetComponent<Tile>().NeighBourX = i - 1;
-                child.GetComponent<Tile>().GetComponent<Tile>().NeighBourY = a;
+                GameObject child = Rows[i - 1].transform.GetChild(a).gameObject;
+                child.GetComponent<Tile>().NeighBourX = i - 1;
+                child.GetComponent<Tile>().NeighBourY = a;
                 a++;
                 child.GetComponent<Tile>().RowNumber = i;
                 if (i % 2 != 0)
@@ -76,8 +76,8 @@ public class GridManager : MonoBehaviour
         {
             for (int l = 0; l < 9; l++)
             {
-                map[k][l].GetComponent<Tile>().GetComponent<Tile>().NeighBourX = k;
-                map[k][l].GetComponent<Tile>().GetComponent<Tile>().NeighBourY = l;
+                map[k][l].GetComponent<Tile>().NeighBourX = k;
+                map[k][l].GetComponent<Tile>().NeighBourY = l;
                 map[k][l].GetComponent<Tile>().generateNeighbors();
             }
         }

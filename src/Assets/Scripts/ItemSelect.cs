@@ -71,7 +71,7 @@ public class ItemSelect : MonoBehaviour
                 {
                     print("Caseyyyyyyyyyy bhai");
                     Destroy(gameObject.GetComponent<ItemSelect>());
-                    iTween.FadeTo(transform.gameObject, iTween.Hash("alpha", 0.0f, "time", 0.5, "easeType", "easeInSine"));
+                    iTween.FadeTo(gameObject, iTween.Hash("alpha", 0.0f, "time", 0.5, "easeType", "easeInSine"));
                     Destroy(gameObject, 1f);
 
                     gameObject.GetComponent<CustomerManageScript>().CoinsAndStarsEarned(CustomerNeedItem);
@@ -95,7 +95,7 @@ public class ItemSelect : MonoBehaviour
             {
                 player_move.isMoving = true;
                 pathTraverseStart = true;
-                player_move.FindPath(TargetObject.gameObject, gameObject.gameObject);
+                player_move.FindPath(TargetObject, gameObject);
                 pathTraverseStart = player_move.isMoving;
             }
             else
@@ -111,7 +111,7 @@ public class ItemSelect : MonoBehaviour
                         if (_gameManage.ItemDropToCustomer(CustomerNeedItem))
                         {
                             Destroy(gameObject.GetComponent<ItemSelect>());
-                            iTween.FadeTo(transform.gameObject, iTween.Hash("alpha", 0.0f, "time", 0.5, "easeType", "easeInSine"));
+                            iTween.FadeTo(gameObject, iTween.Hash("alpha", 0.0f, "time", 0.5, "easeType", "easeInSine"));
                             Destroy(gameObject, 1f);
 
                             gameObject.GetComponent<CustomerManageScript>().CoinsAndStarsEarned(CustomerNeedItem);
@@ -167,7 +167,7 @@ public class ItemSelect : MonoBehaviour
             {
                 StopCoroutine(coroutine);
                 transform.GetChild(1).gameObject.SetActive(false);
-                transform.GetChild(1).GetChild(0).transform.localScale = new Vector2(1f, 1f);
+                transform.GetChild(1).GetChild(0).localScale = new Vector2(1f, 1f);
             }
             CanPickNow = false;
             CanDropNow = true;
@@ -181,7 +181,7 @@ public class ItemSelect : MonoBehaviour
             transform.GetChild(2).gameObject.SetActive(false);
             StopCoroutine(coroutine);
             transform.GetChild(1).gameObject.SetActive(false);
-            transform.GetChild(1).GetChild(0).transform.localScale = new Vector2(1f, 1f);
+            transform.GetChild(1).GetChild(0).localScale = new Vector2(1f, 1f);
             CanPickNow = false;
             CanDropNow = true;
             _gameManage.burnedItemAdd();
@@ -469,13 +469,13 @@ public class ItemSelect : MonoBehaviour
 
             InnerBar.transform.localScale = new Vector2(InnerBar.transform.localScale.x + BarFloatValue, InnerBar.transform.localScale.y);
         }
-        transform.transform.GetChild(0).gameObject.SetActive(false);
+        transform.GetChild(0).gameObject.SetActive(false);
         InnerBar.transform.localScale = new Vector2(0f, 1f);
-        transform.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = _gameManage.CookedItemSprites[_gameManage.Cooked_Item_Sprite(RecipeItemID) - 1];
-        transform.transform.GetChild(2).gameObject.SetActive(true);
+        transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = _gameManage.CookedItemSprites[_gameManage.Cooked_Item_Sprite(RecipeItemID) - 1];
+        transform.GetChild(2).gameObject.SetActive(true);
         if (itemCanBurn)
         {
-            transform.transform.GetChild(1).gameObject.SetActive(true);
+            transform.GetChild(1).gameObject.SetActive(true);
             StartCoroutine(BurningAnimation());
         }
         _machineSound_controller.StopMachineSound(MachineID);
@@ -547,10 +547,10 @@ public class ItemSelect : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             InnerBar.transform.localScale = new Vector2(InnerBar.transform.localScale.x - burnBarIncrease, InnerBar.transform.localScale.y);
         }
-        transform.transform.GetChild(1).gameObject.SetActive(false);
+        transform.GetChild(1).gameObject.SetActive(false);
         InnerBar.transform.localScale = new Vector2(1f, 1f);
-        transform.transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = burnItem;
-        transform.transform.GetChild(2).gameObject.SetActive(true);
+        transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = burnItem;
+        transform.GetChild(2).gameObject.SetActive(true);
         ItemBurned = true;
         yield return null;
     }

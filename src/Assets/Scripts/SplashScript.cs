@@ -32,7 +32,7 @@ public class SplashScript : MonoBehaviour {
 	IEnumerator StartAnim()
 	{
 		yield return new WaitForSeconds(0.3f);
-		iTween.MoveTo(logo.gameObject, iTween.Hash("y", 212,  "time", 0.3f,"easeType", iTween.EaseType.linear, "islocal", true));
+		iTween.MoveTo(logo, iTween.Hash("y", 212,  "time", 0.3f,"easeType", iTween.EaseType.linear, "islocal", true));
 
 		yield return new WaitForSeconds(0.2f);
 		logo.GetComponent<TweenPosition> ().PlayForward ();   

@@ -77,7 +77,7 @@ public class UIButtonsTap : MonoBehaviour
 		if (PlayerPrefs.GetInt ("Music") == 1) {
 			MusicBtn.GetComponent<Image> ().sprite = MusicOff;
 		} else if (PlayerPrefs.GetInt ("Music") == 0) {
-			_soundController._bgMusic.GetComponent<AudioSource> ().volume = 0.3f;
+			_soundController._bgMusic.volume = 0.3f;
 		}
 		if (selectionscript.CoinsInLevelsArray [LevelManagerScript.CurrentLevel - 1] < _levelManage.CoinsTargetInLevels [LevelManagerScript.CurrentLevel - 1]) {
 			TargetPopup.transform.GetChild (1).GetComponent<Text> ().text = _levelManage.CoinsTargetInLevels [LevelManagerScript.CurrentLevel - 1].ToString ();
@@ -367,10 +367,10 @@ public class UIButtonsTap : MonoBehaviour
 	{	
 		_soundController.ButtonTapSound ();
 		if (PlayerPrefs.GetInt ("Sound") == 0) {
-			SoundBtn.gameObject.GetComponent<Image> ().sprite = Sound_off;
+			SoundBtn.GetComponent<Image> ().sprite = Sound_off;
 			PlayerPrefs.SetInt ("Sound", 1);
 		} else {
-			SoundBtn.gameObject.GetComponent<Image> ().sprite = Sound_on;
+			SoundBtn.GetComponent<Image> ().sprite = Sound_on;
 			PlayerPrefs.SetInt ("Sound", 0);
 		}
 	}
@@ -545,7 +545,7 @@ public class UIButtonsTap : MonoBehaviour
 	public void CoinsClickFunction (GameObject Coin)
 	{
 		if (!coinsPrefsRemoving) {
-			coinsParticle.transform.localPosition = Coin.transform.parent.gameObject.transform.localPosition + new Vector3 (1, -0.8f, 0);
+			coinsParticle.transform.localPosition = Coin.transform.parent.localPosition + new Vector3 (1, -0.8f, 0);
 			coinsParticle.GetComponent<ParticleSystem> ().Play ();
 			_levelManage.coinsEarnedInLevel += Coin.GetComponent<CoinInfo> ().CoinsEarnValue;
 			CoinsTextSet ();
