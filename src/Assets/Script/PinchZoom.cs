@@ -9,7 +9,7 @@ public class PinchZoom : MonoBehaviour
     public float perspectiveZoomSpeed = 0.5f;        // The rate of change of the field of view in perspective mode.
     public float orthoZoomSpeed = 0.5f;        // The rate of change of the orthographic size in orthographic mode.
     public Animator _anim;
-    bool isRunnig;
+    bool isRunning;
     bool isClick = true;
     public GameObject TransBg;
     void Update()
@@ -71,7 +71,7 @@ public class PinchZoom : MonoBehaviour
     {
         yield return new WaitForSeconds(1);
 
-        isRunnig = false;
+        isRunning = false;
 
     }
 

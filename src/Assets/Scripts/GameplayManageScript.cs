@@ -636,10 +636,10 @@ public class GameplayManageScript : MonoBehaviour {
 
         for (int i = 0; i < Mixture_List.Count; i++) //to check Item in which mixture 
         {
-            List<int> TempArray = MixingArray(Mixture_List[i]);
-            currentMixture = new List<int>(TempArray);
+            List<int> mixItems = MixingArray(Mixture_List[i]);
+            currentMixture = new List<int>(mixItems);
             if (Recipe_Start.Count == 0) {
-                if (TempArray.Contains(itemCheck)) {
+                if (mixItems.Contains(itemCheck)) {
                     checking = true;
                     return checking;
                 }
@@ -647,13 +647,13 @@ public class GameplayManageScript : MonoBehaviour {
             else {
                 if (!Recipe_Start.Contains(itemCheck)) {
                     
-                    if(Recipe_Start.Count < TempArray.Count)
+                    if(Recipe_Start.Count < mixItems.Count)
                     {
-                        if (TempArray.Contains(itemCheck)) {
+                        if (mixItems.Contains(itemCheck)) {
                             
                             for (int j = 0; j < Recipe_Start.Count; j++) //to check Recipe conatin the item
                             {
-                                if (TempArray.Contains(Recipe_Start[j])) {
+                                if (mixItems.Contains(Recipe_Start[j])) {
                                     checking = true;
                                 }
                                 else {

@@ -23,7 +23,7 @@ public class ItemSelect : MonoBehaviour
     public int RecipeItemID;
     public int MachineID;
     bool tomatoItem;
-    bool SpanichItem;
+    bool SpinachItem;
     public List<int> DroppingItemsList;
     public List<int> MixtureItems;
     public int CustomerNeedItem;

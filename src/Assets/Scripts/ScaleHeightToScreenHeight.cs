@@ -28,13 +28,13 @@ public class ScaleHeightToScreenHeight : MonoBehaviour {
 		//Reset 
 		transform.localScale = new Vector3(1,1,1);
 		
-		float width = sr.sprite.bounds.size.y; //Size of sprite
+		float height = sr.sprite.bounds.size.y; //Size of sprite
 		float worldScreenHeight = Camera.main.orthographicSize * 2f;
 		
 		Vector3 tempScale = transform.localScale;
 		
 		//Set tempScale
-		tempScale.y = worldScreenHeight / width;
+		tempScale.y = worldScreenHeight / height;
 		
 		//Keep Proportions
 		transform.localScale = tempScale;

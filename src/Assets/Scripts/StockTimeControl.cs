@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class StockTimeControl : MonoBehaviour
 {
-    double DiffenceTime;
+    double DifferenceTime;
     public static float TotalTimeInSeconds;
     float timeSet = 300f;
     int sec, min;
@@ -36,11 +36,11 @@ public class StockTimeControl : MonoBehaviour
     }
     void stockIncreaseAfterTime()
     {
-        DiffenceTime = DifferenceInTime();
-        print("DifferenceTime  :: " + DiffenceTime+ "Total Time Show" + PlayerPrefs.GetInt("TimerShowSave"));
-        TotalTimeInSeconds = timeSet - ((timeSet - PlayerPrefs.GetInt("TimerShowSave") + (float)DiffenceTime) % timeSet);
+        DifferenceTime = DifferenceInTime();
+        print("DifferenceTime  :: " + DifferenceTime+ "Total Time Show" + PlayerPrefs.GetInt("TimerShowSave"));
+        TotalTimeInSeconds = timeSet - ((timeSet - PlayerPrefs.GetInt("TimerShowSave") + (float)DifferenceTime) % timeSet);
         
-        int elapsedPeriods = (int)timeSet - PlayerPrefs.GetInt("TimerShowSave") + (int)DiffenceTime;
+        int elapsedPeriods = (int)timeSet - PlayerPrefs.GetInt("TimerShowSave") + (int)DifferenceTime;
         elapsedPeriods = elapsedPeriods / (int)timeSet;
         PlayerPrefs.SetInt("StockValue", PlayerPrefs.GetInt("StockValue") + elapsedPeriods);
         if (PlayerPrefs.GetInt("StockValue") < 10) {

@@ -205,7 +205,7 @@ public class UIButtonsTap : MonoBehaviour
 					iTween.MoveTo (MachineUpgradePopup, iTween.Hash ("y", 0, "delay", 0.3f, "time", 0.5f, "islocal", true));
 				}
 				UpgradeMachines [1].SetActive (true);
-				@UpgradeMachines [1].transform.localPosition = new Vector3 (-230, 4, 0);
+				UpgradeMachines [1].transform.localPosition = new Vector3 (-230, 4, 0);
 			} else { 
 				simpleMachines [1].SetActive (false);
 				UpgradedMachines [1].SetActive (true);
@@ -476,7 +476,7 @@ public class UIButtonsTap : MonoBehaviour
 	public void LevelFailActive ()
 	{
 		if (!LevelManagerScript.PauseGamePlay) {
-			callADD ();
+			ShowInterstitialAd ();
 			LevelManagerScript.PauseGamePlay = true;
 			TransBg.SetActive (true);
 			iTween.MoveTo (LevelFailPopup, iTween.Hash ("y", 0, "time", 0.5f, "islocal", true));
@@ -495,22 +495,22 @@ public class UIButtonsTap : MonoBehaviour
 
 		}
 	}
-	private void callADD() {
+	private void ShowInterstitialAd() {
 		ConsoliAds.Instance.ShowInterstitial(2);
 	}
-	IEnumerator starsScaleAnim (int N0_of_stars)
+	IEnumerator starsScaleAnim (int NoOfStars)
 	{	
 		yield return new WaitForSeconds (0.5f);
 		levelDonePopup.transform.GetChild (3).GetComponent<Text> ().text = _levelManage.coinsEarnedInLevel.ToString ();
 		TransBg.SetActive (true);
 		_soundController.PopupOpenSound ();
 		iTween.MoveTo (levelDonePopup, iTween.Hash ("y", 0, "time", 0.5f, "islocal", true));
-		for (int k = 0; k < N0_of_stars; k++) {
+		for (int k = 0; k < NoOfStars; k++) {
 			yield return new WaitForSeconds (0.3f);
 			_soundController.StarsSound ();
 			iTween.ScaleTo (levelDonePopup.transform.GetChild (k).gameObject, iTween.Hash ("time", 0.5f, "scale", Vector3.one, "easeType", iTween.EaseType.easeInBounce));
 		}
-		callADD ();
+		ShowInterstitialAd ();
 	}
 
 	void UnlockLevels ()
