@@ -250,7 +250,7 @@ public class MachineShow : MonoBehaviour
 
         machineOn.Sort((a, b) => a.ToString()[0].CompareTo(b.ToString()[0]));
 
-        for (int i = 0; i <= machineOn.Count - 1; i++)
+        for (int i = 0; i < machineOn.Count; i++)
         {
             print("Result" + i);
 
@@ -426,7 +426,7 @@ public class MachineShow : MonoBehaviour
     }
     void MachineShowPopup()
     {
-        for (int i = 0; i <= 20 - 1; i++)
+        for (int i = 0; i < 20; i++)
         {
             if (selectionscript.LevelsArrayUnlock[i] == 1)
             {

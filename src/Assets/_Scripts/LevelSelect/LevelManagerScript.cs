@@ -88,12 +88,11 @@ public class LevelManagerScript : MonoBehaviour
 
 	void items_Active_In_Level()
 	{
-		int[] levelRecipeAr = ReturnLevelRecipeArray();
 		LevelrecipesArray = ReturnLevelRecipeArray();
-		recipeShow.GetComponent<Image>().sprite = recipeSpritesShow[levelRecipeAr[0]-1];
-		for(int i = 0; i < levelRecipeAr.Length; i++)
+		recipeShow.GetComponent<Image>().sprite = recipeSpritesShow[LevelrecipesArray[0]-1];
+		for(int i = 0; i < LevelrecipesArray.Length; i++)
 		{
-			Recipe_Items_Active(levelRecipeAr[i]);
+			Recipe_Items_Active(LevelrecipesArray[i]);
 		}
 	}
 
@@ -296,7 +295,7 @@ public class LevelManagerScript : MonoBehaviour
 		}
 		else if(recipe_num==13)
 		{
-			Items_Selectable [recipe_num-13].SetActive (true);
+			Items_Selectable [0].SetActive (true);
 			GroceryIconActive (10);
 			if (MachineShow.MachinesUnlockArray [3] == 1) {
 				cookingTools [3].SetActive (true);
