@@ -173,10 +173,6 @@ public class MachineShow : MonoBehaviour
                 UpgradeMachinesActive();
 
             }
-            else
-            {
-                continue;
-            }
 
         }
 

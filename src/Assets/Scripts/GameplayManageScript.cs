@@ -703,18 +703,16 @@ public class GameplayManageScript : MonoBehaviour {
     public bool checking_Start_for_drop = false;
     public int cookedItemInMachine = 0;
     public void DroppingItems(int stack_index, List<int> RecipeItems, List<int> MixtureList) {
-        {
-            if (CheckItem_Dropable(ItemInStackArray[stack_index], RecipeItems, MixtureList)) {
-                if (ItemInStackArray.Count == 2 && stack_index == 0) {
-                    itemInHand1 = ItemInStackArray[0];
-                    ItemInStackBool[stack_index] = false;
-                    ReplaceTwoAndRemoveFirstItem();
-                }
-                else {
-                    itemInHand1 = ItemInStackArray[stack_index];
-                    ItemInStackBool[stack_index] = false;
-                    RemoveLastItemFromStack();
-                }
+        if (CheckItem_Dropable(ItemInStackArray[stack_index], RecipeItems, MixtureList)) {
+            if (ItemInStackArray.Count == 2 && stack_index == 0) {
+                itemInHand1 = ItemInStackArray[0];
+                ItemInStackBool[stack_index] = false;
+                ReplaceTwoAndRemoveFirstItem();
+            }
+            else {
+                itemInHand1 = ItemInStackArray[stack_index];
+                ItemInStackBool[stack_index] = false;
+                RemoveLastItemFromStack();
             }
         }
     }

@@ -106,19 +106,15 @@ public class ItemSelect : MonoBehaviour
                 }
                 else if (CustomerSelect)
                 {
-                    if (CustomerSelect)
+                    if (_gameManage.ItemDropToCustomer(CustomerNeedItem))
                     {
-                        if (_gameManage.ItemDropToCustomer(CustomerNeedItem))
-                        {
-                            Destroy(gameObject.GetComponent<ItemSelect>());
-                            iTween.FadeTo(gameObject, iTween.Hash("alpha", 0.0f, "time", 0.5, "easeType", "easeInSine"));
-                            Destroy(gameObject, 1f);
+                        Destroy(gameObject.GetComponent<ItemSelect>());
+                        iTween.FadeTo(gameObject, iTween.Hash("alpha", 0.0f, "time", 0.5, "easeType", "easeInSine"));
+                        Destroy(gameObject, 1f);
 
-                            gameObject.GetComponent<CustomerManageScript>().CoinsAndStarsEarned(CustomerNeedItem);
-                            _levelManage.CustomerServedCount();
-                        }
+                        gameObject.GetComponent<CustomerManageScript>().CoinsAndStarsEarned(CustomerNeedItem);
+                        _levelManage.CustomerServedCount();
                     }
-
                 }
                 else
                     ItemPickAndDropCheck();

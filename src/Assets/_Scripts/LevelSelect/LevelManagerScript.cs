@@ -73,11 +73,11 @@ public class LevelManagerScript : MonoBehaviour
 	public void CheckNoOfCustmers()
 	{
 		if (CurrentLevel < 15) {
-			if (ServeAndFailCustomersCount == TargetCustomerInLevel [CurrentLevel - 1] && CurrentLevel < 15) {
+			if (ServeAndFailCustomersCount == TargetCustomerInLevel [CurrentLevel - 1]) {
 				_uiButtonScript.SetCoinsAndRemoveCoins ();
 			}
 		}
-		else if(CurrentLevel >= 15)
+		else
 		  {
 			print ("CoinsEarnedIn level");
 			if (coinsEarnedInLevel >= CoinsTargetInLevels [CurrentLevel - 1]) {
@@ -556,10 +556,7 @@ public class LevelManagerScript : MonoBehaviour
 			total = 5;
 		} else if (recipeNo >= 5 && recipeNo <= 7) {
 			total = 10;
-		}
-		else if (recipeNo >= 5 && recipeNo <= 7) {
-				total = 10;
-			} else if (recipeNo >= 8 && recipeNo <= 12) {
+		} else if (recipeNo >= 8 && recipeNo <= 12) {
 				total = 20;
 			} else if (recipeNo == 13) {
 				total = 5;
