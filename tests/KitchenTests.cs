@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 // The kitchen, played: settings, tutorial, level start, Play, walking, picking, cooking, dustbin, serving, coins,
-// level end, the clock, pause/book/store/home, pinch zoom, backgrounds, machines bought in a level (J5, J8/J9, J15-J28);
+// level end, the clock, pause/book/store/home, pinch zoom, backgrounds, machines bought in a level;
 // then the rules these rest on: recipes, dropping, the path, stars and coins, the level's end.
 public class KitchenTests : Play
 {
@@ -111,7 +111,7 @@ public class KitchenTests : Play
     // ---------- one test per job ----------
 
     [Fact]
-    public void J5_Settings_SlideTheBar_ToggleSoundAndMusic_Saved()
+    public void Settings_SlideTheBar_ToggleSoundAndMusic_Saved()
     {
         ToKitchen(1);
         var music = Find("BgMusic").GetComponent<AudioSource>();
@@ -140,7 +140,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J15_Tutorial_PlayedThrough_SetsTutorialDone_OpensKitchen()
+    public void Tutorial_PlayedThrough_SetsTutorialDone_OpensKitchen()
     {
         PlayerPrefs.SetInt("TotalCoins", 50);
         ToSelection();
@@ -191,7 +191,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J16_LevelStart_ShowsNumber_Customers_ItsStations_RecipeBook_Target()
+    public void LevelStart_ShowsNumber_Customers_ItsStations_RecipeBook_Target()
     {
         Machines(1, 2, 3);
         ToKitchen(3);
@@ -213,7 +213,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J17_Play_SpendsTenStock_SendsTargetAway_CustomersCome()
+    public void Play_SpendsTenStock_SendsTargetAway_CustomersCome()
     {
         ToKitchen(1);
         Wait(0.5f);
@@ -231,7 +231,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J18_Walking_GoesRoundBlockedTiles_TurnsWithTheWay()
+    public void Walking_GoesRoundBlockedTiles_TurnsWithTheWay()
     {
         StartLevel(1);
         Assert.Contains(Host.Objects, g => g.GetComponent<Tile>() is Tile t && !t.Walkable);
@@ -244,7 +244,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J19_Picking_TwoAtMost_ATappedHeldOneGoesBack()
+    public void Picking_TwoAtMost_ATappedHeldOneGoesBack()
     {
         Machines(1, 2, 3);
         StartLevel(3);
@@ -273,7 +273,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J20_Cooking_EggFriesAndIsPicked_ASecondLeftOnThePanBurns()
+    public void Cooking_EggFriesAndIsPicked_ASecondLeftOnThePanBurns()
     {
         StartLevel(1);
         Go("Egg");
@@ -308,7 +308,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J21_Dustbin_ThrowsTheTopItem_TwoCoinsRaw_FiveCooked()
+    public void Dustbin_ThrowsTheTopItem_TwoCoinsRaw_FiveCooked()
     {
         PlayerPrefs.SetInt("TotalCoins", 100);
         StartLevel(1);
@@ -325,7 +325,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J22_Serving_RightDishPaysStarsAndACoin_WrongDishNothing_ImpatientCustomerLeaves()
+    public void Serving_RightDishPaysStarsAndACoin_WrongDishNothing_ImpatientCustomerLeaves()
     {
         StartLevel(1, between: 4);
         Patience(1, 600);
@@ -356,7 +356,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J23_CollectACoin_CoinsEarnedRise_ItsChairTakesTheNextCustomer()
+    public void CollectACoin_CoinsEarnedRise_ItsChairTakesTheNextCustomer()
     {
         StartLevel(1, between: 0.5f);
         Wait(1.5f);
@@ -375,7 +375,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J24_LevelDone_AfterItsCustomers_LeftCoinsCollected_ProgressSaved_StarsShown()
+    public void LevelDone_AfterItsCustomers_LeftCoinsCollected_ProgressSaved_StarsShown()
     {
         PlayerPrefs.SetInt("TotalCoins", 100);
         StartLevel(1, between: 0.2f);
@@ -397,7 +397,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J25_Level15Clock_CountsDownFromThreeMinutes_FailsAtZero()
+    public void Level15Clock_CountsDownFromThreeMinutes_FailsAtZero()
     {
         Machines(1, 4, 5, 8);
         ToKitchen(15);
@@ -416,7 +416,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J26_PauseResume_RecipeBook_Store_Home()
+    public void PauseResume_RecipeBook_Store_Home()
     {
         StartLevel(1);
         Tap("Pause");
@@ -456,7 +456,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J27_PinchZoom_Between3And5_NotWhileTheDarkBackgroundShows()
+    public void PinchZoom_Between3And5_NotWhileTheDarkBackgroundShows()
     {
         ToKitchen(1);
         Program.Pinch(2);
@@ -472,7 +472,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J28_Backgrounds_FitTheScreen_AgainOnKeyR()
+    public void Backgrounds_FitTheScreen_AgainOnKeyR()
     {
         ToKitchen(1);
         Assert.Equal(1280f / 720 * 10, Find("Wall").transform.localScale.x, 3);
@@ -497,7 +497,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J8_MachineBoughtInALevel_AppearsInTheKitchen()
+    public void MachineBoughtInALevel_AppearsInTheKitchen()
     {
         PlayerPrefs.SetInt("TotalCoins", 100);
         ToKitchen(2);
@@ -518,7 +518,7 @@ public class KitchenTests : Play
     }
 
     [Fact]
-    public void J9_MachineUpgradedInALevel_TheUpgradedOneReplacesThePlainOne()
+    public void MachineUpgradedInALevel_TheUpgradedOneReplacesThePlainOne()
     {
         PlayerPrefs.SetInt("TotalCoins", 1200);
         Machines(1, 2, 3);

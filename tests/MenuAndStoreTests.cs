@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The splash, the menu, the level selection, its machine offers, the store and the stock timer (J1-J4, J6-J14),
+// The splash, the menu, the level selection, its machine offers, the store and the stock timer,
 // then the rules these rest on: offline stock count, machine prices, pack caps, unpaid coin packs.
 public class MenuAndStoreTests : Play
 {
@@ -105,7 +105,7 @@ public class MenuAndStoreTests : Play
     // ---------- one test per job ----------
 
     [Fact]
-    public void J1_SplashOpensTheMenuAfterThreeAndAHalfSeconds()
+    public void SplashOpensTheMenuAfterThreeAndAHalfSeconds()
     {
         Host.Open(0);
         Wait(3.4f);
@@ -117,7 +117,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J2_MenuIntroPlaysThenPlayShowsLoadingAndOpensSelection()
+    public void MenuIntroPlaysThenPlayShowsLoadingAndOpensSelection()
     {
         ToMenu();
         Wait(1f);
@@ -139,7 +139,7 @@ public class MenuAndStoreTests : Play
     [InlineData("More", "https://play.google.com/store/apps/developer?id=Syrinia")]
     [InlineData("RateUs", "market://details?id=com.syrinia.restaurant.cooking.management")]
     [InlineData("Privacy", "http://appmaker.example/privacy.html")]
-    public void J3_MenuLinkOpensItsAddressAfterAThirdOfASecond(string link, string url)
+    public void MenuLinkOpensItsAddressAfterAThirdOfASecond(string link, string url)
     {
         ToMenu();
         Tap(link);
@@ -152,7 +152,7 @@ public class MenuAndStoreTests : Play
     [Theory]
     [InlineData(1, 0)]
     [InlineData(0, 1)]
-    public void J4_MusicAndSoundObeyTheSettingsAndOneSoundControllerIsKept(int musicOff, int soundOff)
+    public void MusicAndSoundObeyTheSettingsAndOneSoundControllerIsKept(int musicOff, int soundOff)
     {
         PlayerPrefs.SetInt("Music", musicOff);
         PlayerPrefs.SetInt("Sound", soundOff);
@@ -171,7 +171,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J6_LevelSelectionStartsOpenLevelsOnlyAndReadsSavedProgress()
+    public void LevelSelectionStartsOpenLevelsOnlyAndReadsSavedProgress()
     {
         ToSelection();
         Assert.Equal("levelOpen", SpriteOf("Level1"));
@@ -201,7 +201,7 @@ public class MenuAndStoreTests : Play
     [Theory]
     [InlineData(7, new int[0], "Unlock2 Unlock3 Unlock4 Unlock5")]   // level 7 needs oven, chopping board, pot, mixer
     [InlineData(4, new[] { 2, 3 }, "Upgrade1")]                      // level 4's machines owned: the fry pan upgrade
-    public void J7_SelectionShowsTheOffersOfTheHighestOpenLevelInARow(int levels, int[] owned, string offers)
+    public void SelectionShowsTheOffersOfTheHighestOpenLevelInARow(int levels, int[] owned, string offers)
     {
         OwnMachines(owned);
         ToSelection(0, 50, levels);
@@ -213,7 +213,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J8_BuyAMachineWithCoins()
+    public void BuyAMachineWithCoins()
     {
         ToSelection(24, 50, levels: 2);
         Tap("Unlock2");
@@ -237,7 +237,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J9_UpgradeAMachineWithCoins()
+    public void UpgradeAMachineWithCoins()
     {
         OwnMachines(2, 3);
         ToSelection(1100, 50, levels: 4);
@@ -250,7 +250,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J10_BuyStockPacksWithCoins()
+    public void BuyStockPacksWithCoins()
     {
         ToSelection(3000, 10);
         ToStoreTab("SuppliesTab");
@@ -266,7 +266,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J11_StoreTabsSwitchThePages()
+    public void StoreTabsSwitchThePages()
     {
         ToSelection();
         Tap("Store");
@@ -284,7 +284,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J12_RewardedVideoGivesStockOrCoins()
+    public void RewardedVideoGivesStockOrCoins()
     {
         ToSelection(100, 20);
         ToStoreTab("SuppliesTab");
@@ -300,7 +300,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J13_CoinPackIsCreditedOnlyWhenPaid()
+    public void CoinPackIsCreditedOnlyWhenPaid()
     {
         ToSelection(100, 50);
         ToStoreTab("CoinsTab");
@@ -315,7 +315,7 @@ public class MenuAndStoreTests : Play
     }
 
     [Fact]
-    public void J14_StockRegeneratesEveryFiveMinutesAlsoWhileClosed()
+    public void StockRegeneratesEveryFiveMinutesAlsoWhileClosed()
     {
         ToSelection(0, 8);
         Assert.Equal(8, int.Parse(TextOf("StockValue")));
