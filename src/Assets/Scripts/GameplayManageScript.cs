@@ -892,19 +892,7 @@ public class GameplayManageScript : MonoBehaviour {
                 }
             }
             else if (ItemInStackBool[0] == false && ItemInStackArray[0] == Item) {
-                transform.GetChild(0).gameObject.SetActive(false);
-                if (ItemInStackBool[1] == false) {
-                    transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().sprite = RawItemSprites[Raw_Item_Sprites(ItemInStackArray[1]) - 1];
-                }
-                else {
-                    transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>().sprite = CookedItemSprites[Cooked_Item_Sprite(ItemInStackArray[1]) - 1];
-                }
-                transform.GetChild(0).gameObject.SetActive(true);
-
-                transform.GetChild(1).gameObject.SetActive(false);
-
-                ItemInStackArray.RemoveAt(0);
-                ItemInStackBool.RemoveAt(0);
+                ReplaceTwoAndRemoveFirstItem();
             }
         }
         else if (ItemInStackArray.Count == 1) {
