@@ -94,7 +94,6 @@ public class ItemSelect : MonoBehaviour
             if (player_move.ChecktargetTile(TargetObject))
             {
                 player_move.isMoving = true;
-                pathTraverseStart = true;
                 player_move.FindPath(TargetObject, gameObject);
                 pathTraverseStart = player_move.isMoving;
             }
